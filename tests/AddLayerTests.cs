@@ -91,9 +91,9 @@ namespace Tests
             Add(control, 2, png, Extent);
             Assert.Equal(new[] { 0d, 50, 100, 0 }, Corners(Layer(control, 1)));
             Assert.True(Draws(control, Color.Magenta));
-            var chart = TestData.Write("chart.dfs2", string.Empty);
+            var chart = TestData.Write("chart.bin", string.Empty);
             Add(control, 1, chart, item: 0);
-            Assert.Equal(new[] { "WaterLevel", "chart.dfs2", Path.GetFileName(png), "points.shp" }, control.GetMapLayers().Select(l => l.Title));
+            Assert.Equal(new[] { "WaterLevel", "chart.bin", Path.GetFileName(png), "points.shp" }, control.GetMapLayers().Select(l => l.Title));
             Assert.Equal(1, Layer(control, 1).ItemNo);
             Assert.Equal(3, control.MapView.BackLayersMng.BackLayerCount);
         }
@@ -115,7 +115,7 @@ namespace Tests
         {
             var control = TestData.Control(TestData.Open(), "WaterLevel");
             Assert.Equal("Please choose a file.", Add(control, 2, string.Empty));
-            Add(control, 1, TestData.Write("cancelled.dfs2", string.Empty), cancel: true);
+            Add(control, 1, TestData.Write("cancelled.bin", string.Empty), cancel: true);
             Assert.Single(control.GetMapLayers());
             Assert.Equal(0, control.MapView.BackLayersMng.BackLayerCount);
         }
