@@ -123,12 +123,14 @@ namespace LANNOLOR.Chart.Map.ResultMapViewThinkgeo.BackgroundLayers
                 for (var i = 0; i < geometry.NumGeometries; i++)
                 {
                     var part = geometry.GetGeometryN(i);
-                    var points = part.Coordinates.Select(c => map(c.X, c.Y)).ToArray();
-                    if (part is Polygon)
+                    var polygon = part as Polygon;
+                    if (polygon != null)
                     {
-                        GdiStyle.DrawArea(g, AreaStyle, new[] { ((Polygon)part).Shell }.Concat(((Polygon)part).Holes).Select(ring => ring.Coordinates.Select(c => map(c.X, c.Y)).ToArray()));
+                        GdiStyle.DrawArea(g, AreaStyle, new[] { polygon.Shell }.Concat(polygon.Holes).Select(ring => ring.Coordinates.Select(c => map(c.X, c.Y)).ToArray()));
+                        continue;
                     }
-                    else if (part is LineString)
+                    var points = part.Coordinates.Select(c => map(c.X, c.Y)).ToArray();
+                    if (part is LineString)
                     {
                         GdiStyle.DrawLine(g, LineStyle, points);
                     }
