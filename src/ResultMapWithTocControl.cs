@@ -241,14 +241,14 @@ namespace LANNOLOR.Chart.Map.ResultMapWithToc
                 resultMapView1.BackLayersMng.UpdateLayerStyle(bLayer.GetBackGroudLayer());
                 return;
             }
-            // A sequence change rebuilds all result layers, and no style update is needed.
-            if (e.Trigger==Trigger.SeqChanged)
+            // A sequence or visibility change rebuilds all result layers, which copies each entry's
+            // order and Visible onto the map; no style update is needed.
+            if (e.Trigger==Trigger.SeqChanged || e.Trigger == Trigger.VisibilityChanged)
             {
                 resultMapView1.ApplyLayersChange(toc.StyleAppeareanceList.GetInsideLayers(), null);
                 return;
             }
-            // Visibility and alias changes skip the style update. Every other trigger restyles a
-            // result layer.
+            // Alias changes skip the style update. Every other trigger restyles a result layer.
             if (e.Trigger != Trigger.VisibilityChanged && e.Trigger != Trigger.AliasChanged)
             {
                 var rLayer = sender as ResultStyleAppearance;

@@ -60,6 +60,21 @@ namespace Tests
         }
 
         [Fact]
+        public void UncheckingAResultEntryOrItsGroupHidesItsElements()
+        {
+            var control = TestData.Control(TestData.Open(), "Discharge", "WaterLevel");
+            var node = Node(TestData.Tree(control), control.GetMapLayers().First(l => l.Title == "WaterLevel"));
+            node.Checked = false;
+            Assert.False(AddLayerTests.Draws(control, Color.Red));
+            Assert.True(AddLayerTests.Draws(control, Color.Blue));
+            node.Parent.Checked = false;
+            Assert.False(AddLayerTests.Draws(control, Color.Blue));
+            node.Parent.Checked = true;
+            Assert.True(AddLayerTests.Draws(control, Color.Red));
+            Assert.True(AddLayerTests.Draws(control, Color.Blue));
+        }
+
+        [Fact]
         public void RemovingEntriesDropsTheirLayersFromTheMap()
         {
             var control = TestData.Control(TestData.Open(), "WaterLevel");
