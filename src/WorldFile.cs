@@ -52,9 +52,9 @@ namespace LANNOLOR.Chart.Map.ResultMapWithToc
                     // ".tifw".
                     string worldFilename = Path.ChangeExtension(filename, extension + "w");
 
-                    // A three-character extension includes the dot, for example ".ab". That case
-                    // also tries the first letter plus "w", giving ".aw".
-                    if ( !File.Exists(worldFilename) && extension.Length == 3 )
+                    // A three-letter extension, four characters with its dot, also tries its first
+                    // and last letters plus "w", so ".png" gives ".pgw" and ".tif" gives ".tfw".
+                    if ( !File.Exists(worldFilename) && extension.Length == 4 )
                     {
                         worldFilename = Path.ChangeExtension(filename, extension.Remove(2, 1) + "w");
                     }

@@ -37,6 +37,15 @@ namespace Tests
         }
 
         [Fact]
+        public void ShortNamedWorldFileIsFoundBesideTheImage()
+        {
+            var image = TestData.Write(Guid.NewGuid().ToString("N") + ".png", "");
+            File.WriteAllText(Path.ChangeExtension(image, ".pgw"), Pfs());
+            var w = WorldFile.ReadWorldFile(image, null);
+            Assert.Equal(new[] { 9.0, 48, 10, 49 }, new[] { w.X0, w.Y0, w.X1, w.Y1 });
+        }
+
+        [Fact]
         public void IncompleteParameterWorldFileGivesNull()
         {
             foreach (var text in new[] { Pfs(""), Pfs("y1 = 49\nMapProjection =\n"), Pfs().Replace("World_", "") })
