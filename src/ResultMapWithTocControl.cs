@@ -249,7 +249,7 @@ namespace LANNOLOR.Chart.Map.ResultMapWithToc
                 return;
             }
             // Alias changes skip the style update. Every other trigger restyles a result layer.
-            if (e.Trigger != Trigger.VisibilityChanged && e.Trigger != Trigger.AliasChanged)
+            if (e.Trigger != Trigger.AliasChanged)
             {
                 var rLayer = sender as ResultStyleAppearance;
                 if (rLayer != null)

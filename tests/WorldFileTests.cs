@@ -16,10 +16,10 @@ namespace Tests
             return "[MIKE_0_Graphical_Images] // image\n[World_Coordinates]\nx0 = 9\ny0 = 48\nx1 = 10\n" + rest + "EndSect\nEndSect\n";
         }
 
-        private static string Image(string world)
+        private static string Image(string world, string worldExtension = ".pngw")
         {
             var image = TestData.Write(Guid.NewGuid().ToString("N") + ".png", "");
-            File.WriteAllText(image + "w", world);
+            File.WriteAllText(Path.ChangeExtension(image, worldExtension), world);
             return image;
         }
 
@@ -39,9 +39,7 @@ namespace Tests
         [Fact]
         public void ShortNamedWorldFileIsFoundBesideTheImage()
         {
-            var image = TestData.Write(Guid.NewGuid().ToString("N") + ".png", "");
-            File.WriteAllText(Path.ChangeExtension(image, ".pgw"), Pfs());
-            var w = WorldFile.ReadWorldFile(image, null);
+            var w = WorldFile.ReadWorldFile(Image(Pfs(), ".pgw"), null);
             Assert.Equal(new[] { 9.0, 48, 10, 49 }, new[] { w.X0, w.Y0, w.X1, w.Y1 });
         }
 
