@@ -309,6 +309,7 @@ namespace LANNOLOR.Chart.Map.ResultMapWithToc
                             }
                             else
                             {
+                                dialog.Dispose();
                                 return;
                             }
                         }
@@ -357,6 +358,7 @@ namespace LANNOLOR.Chart.Map.ResultMapWithToc
                     toc.UpdateContent();
                 }
             }
+            dialog.Dispose();
         }
     }
 }
